@@ -30,14 +30,17 @@ namespace PeldeBex
                     // The database is set up before the first panel opens, so panels can use it
                     // from the start.
                     UIRouter.Instance.InitPanel(parent, null, defaultPanel);
+
+                    _controller = new LoginController();
+                    _controller.Start();
                 });
             }
         }
 
         private void Update()
         {
-            // Nothing in this class assigns _controller, so this stays null unless it is set
-            // elsewhere.
+            // _controller is set in Start once the first panel is open; it stays null without a
+            // parent.
             if (_controller != null)
             {
                 _controller.Update();
