@@ -32,7 +32,8 @@ namespace Example
         /// </summary>
         public static void Run(GameLauncher launcher, float seconds)
         {
-            for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / FrameTime)); i++)
+            int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+            for (int i = 0; i < frames; i++)
             {
                 Time.deltaTime = FrameTime;
                 launcher.SendMessage("Update");
