@@ -280,32 +280,32 @@ namespace IxlaTia
 
             SearchModule(module, (i, j) =>
             {
-                // Despite the names, top is linked to row j-1, down to row j+1, left to column
-                // i-1, and right to column i+1. Edge cells leave the missing side as null.
-                Vector2Int topPos = new Vector2Int(i, j);
-                Vector2Int leftPos = new Vector2Int(i, j - 1);
+                // top is linked to row j-1, down to row j+1, left to column i-1, and right to
+                // column i+1. Edge cells leave the missing side as null.
+                Vector2Int pos = new Vector2Int(i, j);
+                Vector2Int topPos = new Vector2Int(i, j - 1);
                 Vector2Int downPos = new Vector2Int(i, j + 1);
-                Vector2Int rightPos = new Vector2Int(i - 1, j);
-                Vector2Int topPos1 = new Vector2Int(i + 1, j);
+                Vector2Int leftPos = new Vector2Int(i - 1, j);
+                Vector2Int rightPos = new Vector2Int(i + 1, j);
 
-                if (module.pos2Module.ContainsKey(leftPos))
+                if (module.pos2Module.ContainsKey(topPos))
                 {
-                    module.pos2Module[topPos].top = module.pos2Module[leftPos];
+                    module.pos2Module[pos].top = module.pos2Module[topPos];
                 }
 
                 if (module.pos2Module.ContainsKey(downPos))
                 {
-                    module.pos2Module[topPos].down = module.pos2Module[downPos];
+                    module.pos2Module[pos].down = module.pos2Module[downPos];
+                }
+
+                if (module.pos2Module.ContainsKey(leftPos))
+                {
+                    module.pos2Module[pos].left = module.pos2Module[leftPos];
                 }
 
                 if (module.pos2Module.ContainsKey(rightPos))
                 {
-                    module.pos2Module[topPos].left = module.pos2Module[rightPos];
-                }
-
-                if (module.pos2Module.ContainsKey(topPos1))
-                {
-                    module.pos2Module[topPos].right = module.pos2Module[topPos1];
+                    module.pos2Module[pos].right = module.pos2Module[rightPos];
                 }
             });
         }
