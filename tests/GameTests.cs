@@ -63,7 +63,7 @@ namespace Tests
             Assert.Equal(3, Cells(game).Count(c => c.entity == Entity.RedFire));
             Assert.Equal(new[] { "一号问题", "二号问题", "三号问题", "四号问题" }.Select(q => Shown(game, q)), Goals(module));
             Assert.NotEqual(Goals(module), Answers(game));
-            Assert.False(game.Btn_Overing.gameObject.activeSelf || game.Btn_Gooning.gameObject.activeSelf || game.Img_Watting.gameObject.activeSelf);
+            Assert.False(game.Btn_Overing.gameObject.activeSelf || game.Btn_Gooning.gameObject.activeSelf || game.Img_Waiting.gameObject.activeSelf);
             Assert.True(game.TimeCountDown.fillAmount > 0.99f);
 
             _launcher.SendMessage("OnApplicationQuit");
@@ -102,7 +102,7 @@ namespace Tests
             Click(game, empty);
             Click(game, fire);
             Assert.Equal(board, Cells(game).Select(c => c.entity));
-            Assert.Equal(1u, Module(game).setpNum);
+            Assert.Equal(1u, Module(game).stepNum);
         }
 
         [Fact]
@@ -120,7 +120,7 @@ namespace Tests
             List<ItemChessModule> oldBoard = Cells(game);
             Assert.True(game.Fire("继续"));
             Frame();
-            Assert.Equal((30u, 2, 0u), (module.rankNum, module.level, module.setpNum));
+            Assert.Equal((30u, 2, 0u), (module.rankNum, module.level, module.stepNum));
             Assert.Equal("30", Shown(game, "当前积分"));
             Assert.Empty(Cells(game).Intersect(oldBoard));
             Assert.Equal(9, game.Lists[0].Items.Count);
@@ -137,7 +137,7 @@ namespace Tests
             foreach (var (steps, points) in table)
             {
                 uint before = module.rankNum;
-                module.setpNum = steps;
+                module.stepNum = steps;
                 game.Fire("继续");
                 Assert.Equal(points, module.rankNum - before);
             }

@@ -27,7 +27,7 @@ namespace IxlaTia
         public byte fourQ = 0;
 
         [UIElement("当前步数")]
-        public uint setpNum = 0;
+        public uint stepNum = 0;
 
         [UIElement("当前积分")]
         public uint rankNum = 0;

@@ -42,7 +42,7 @@ namespace IxlaTia
         public Button Btn_Gooning;
 
         [UIElement("等待")]
-        public Image Img_Watting;
+        public Image Img_Waiting;
 
         [UIElement("倒计时")]
         public Image TimeCountDown;
@@ -128,9 +128,9 @@ namespace IxlaTia
 
             ShowAnswer();
 
-            if(Img_Watting.gameObject.activeSelf)
+            if(Img_Waiting.gameObject.activeSelf)
             {
-                Img_Watting.gameObject.SetActive(false);
+                Img_Waiting.gameObject.SetActive(false);
             }
 
             isOver = false;
@@ -148,7 +148,7 @@ namespace IxlaTia
             gm.twoQ = 0;
             gm.threeQ = 0;
             gm.fourQ = 0;
-            gm.setpNum = 0;
+            gm.stepNum = 0;
             gm.level = gm.level + 1;
             gm.timeCD = 180f;
 
@@ -658,7 +658,7 @@ namespace IxlaTia
 
         private void AddStepNum()
         {
-            ((GameModule)_module).setpNum++;
+            ((GameModule)_module).stepNum++;
         }
 
         //删除UI的方法
@@ -677,7 +677,7 @@ namespace IxlaTia
         [UIFunction("结束")]
         public void Over()
         {
-            Img_Watting.gameObject.SetActive(true);
+            Img_Waiting.gameObject.SetActive(true);
             Delete();
 
             // Losing starts a new game from level 1 with a score of 0. The score was already saved
@@ -692,119 +692,119 @@ namespace IxlaTia
 
             // Fewer steps earn more points: 1-5 steps give 30, each further 5 steps take off 1,
             // and 0 or more than 145 steps give 1.
-            if (module.setpNum >= 1 && module.setpNum <= 5)
+            if (module.stepNum >= 1 && module.stepNum <= 5)
             {
                 module.rankNum += 30;
             }
-            else if (module.setpNum >= 6 && module.setpNum <= 10)
+            else if (module.stepNum >= 6 && module.stepNum <= 10)
             {
                 module.rankNum += 29;
             }
-            else if (module.setpNum >= 11 && module.setpNum <= 15)
+            else if (module.stepNum >= 11 && module.stepNum <= 15)
             {
                 module.rankNum += 28;
             }
-            else if (module.setpNum >= 16 && module.setpNum <= 20)
+            else if (module.stepNum >= 16 && module.stepNum <= 20)
             {
                 module.rankNum += 27;
             }
-            else if (module.setpNum >= 21 && module.setpNum <= 25)
+            else if (module.stepNum >= 21 && module.stepNum <= 25)
             {
                 module.rankNum += 26;
             }
-            else if (module.setpNum >= 26 && module.setpNum <= 30)
+            else if (module.stepNum >= 26 && module.stepNum <= 30)
             {
                 module.rankNum += 25;
             }
-            else if (module.setpNum >= 31 && module.setpNum <= 35)
+            else if (module.stepNum >= 31 && module.stepNum <= 35)
             {
                 module.rankNum += 24;
             }
-            else if (module.setpNum >= 36 && module.setpNum <= 40)
+            else if (module.stepNum >= 36 && module.stepNum <= 40)
             {
                 module.rankNum += 23;
             }
-            else if (module.setpNum >= 41 && module.setpNum <= 45)
+            else if (module.stepNum >= 41 && module.stepNum <= 45)
             {
                 module.rankNum += 22;
             }
-            else if (module.setpNum >= 46 && module.setpNum <= 50)
+            else if (module.stepNum >= 46 && module.stepNum <= 50)
             {
                 module.rankNum += 21;
             }
-            else if (module.setpNum >= 51 && module.setpNum <= 55)
+            else if (module.stepNum >= 51 && module.stepNum <= 55)
             {
                 module.rankNum += 20;
             }
-            else if (module.setpNum >= 56 && module.setpNum <= 60)
+            else if (module.stepNum >= 56 && module.stepNum <= 60)
             {
                 module.rankNum += 19;
             }
-            else if (module.setpNum >= 61 && module.setpNum <= 65)
+            else if (module.stepNum >= 61 && module.stepNum <= 65)
             {
                 module.rankNum += 18;
             }
-            else if (module.setpNum >= 66 && module.setpNum <= 70)
+            else if (module.stepNum >= 66 && module.stepNum <= 70)
             {
                 module.rankNum += 17;
             }
-            else if (module.setpNum >= 71 && module.setpNum <= 75)
+            else if (module.stepNum >= 71 && module.stepNum <= 75)
             {
                 module.rankNum += 16;
             }
-            else if (module.setpNum >= 76 && module.setpNum <= 80)
+            else if (module.stepNum >= 76 && module.stepNum <= 80)
             {
                 module.rankNum += 15;
             }
-            else if (module.setpNum >= 81 && module.setpNum <= 85)
+            else if (module.stepNum >= 81 && module.stepNum <= 85)
             {
                 module.rankNum += 14;
             }
-            else if (module.setpNum >= 86 && module.setpNum <= 90)
+            else if (module.stepNum >= 86 && module.stepNum <= 90)
             {
                 module.rankNum += 13;
             }
-            else if (module.setpNum >= 91 && module.setpNum <= 95)
+            else if (module.stepNum >= 91 && module.stepNum <= 95)
             {
                 module.rankNum += 12;
             }
-            else if (module.setpNum >= 96 && module.setpNum <= 100)
+            else if (module.stepNum >= 96 && module.stepNum <= 100)
             {
                 module.rankNum += 11;
             }
-            else if (module.setpNum >= 101 && module.setpNum <= 105)
+            else if (module.stepNum >= 101 && module.stepNum <= 105)
             {
                 module.rankNum += 10;
             }
-            else if (module.setpNum >= 106 && module.setpNum <= 110)
+            else if (module.stepNum >= 106 && module.stepNum <= 110)
             {
                 module.rankNum += 9;
             }
-            else if (module.setpNum >= 111 && module.setpNum <= 115)
+            else if (module.stepNum >= 111 && module.stepNum <= 115)
             {
                 module.rankNum += 8;
             }
-            else if (module.setpNum >= 116 && module.setpNum <= 120)
+            else if (module.stepNum >= 116 && module.stepNum <= 120)
             {
                 module.rankNum += 7;
             }
-            else if (module.setpNum >= 121 && module.setpNum <= 125)
+            else if (module.stepNum >= 121 && module.stepNum <= 125)
             {
                 module.rankNum += 6;
             }
-            else if (module.setpNum >= 126 && module.setpNum <= 130)
+            else if (module.stepNum >= 126 && module.stepNum <= 130)
             {
                 module.rankNum += 5;
             }
-            else if (module.setpNum >= 131 && module.setpNum <= 135)
+            else if (module.stepNum >= 131 && module.stepNum <= 135)
             {
                 module.rankNum += 4;
             }
-            else if (module.setpNum >= 136 && module.setpNum <= 140)
+            else if (module.stepNum >= 136 && module.stepNum <= 140)
             {
                 module.rankNum += 3;
             }
-            else if (module.setpNum >= 141 && module.setpNum <= 145)
+            else if (module.stepNum >= 141 && module.stepNum <= 145)
             {
                 module.rankNum += 2;
             }
@@ -813,7 +813,7 @@ namespace IxlaTia
                 module.rankNum += 1;
             }
 
-            Img_Watting.gameObject.SetActive(true);
+            Img_Waiting.gameObject.SetActive(true);
             Delete();
 
             // The same module is used again, so the score carries over and SetModule moves on to
