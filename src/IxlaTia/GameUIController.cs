@@ -402,19 +402,19 @@ namespace IxlaTia
                 ItemChessModule icm = ((GameModule)_module).pos2Module[new Vector2Int(i, j)];
                 if (icm.entity == Entity.OneFood)
                 {
-                    oneNum = (byte)(oneNum + 1);
+                    oneNum++;
                 }
                 if (icm.entity == Entity.TwoFood)
                 {
-                    twoNum = (byte)(twoNum + 1);
+                    twoNum++;
                 }
                 if (icm.entity == Entity.ThreeFood)
                 {
-                    threeNum = (byte)(threeNum + 1);
+                    threeNum++;
                 }
                 if (icm.entity == Entity.FourFood)
                 {
-                    fourNum = (byte)(fourNum + 1);
+                    fourNum++;
                 }
             });
 
@@ -464,12 +464,7 @@ namespace IxlaTia
         private bool AnswerEqualsQuestion()
         {
             GameModule module = (GameModule)_module;
-            byte one = 0;
-            byte two = 0;
-            byte three = 0;
-            byte four = 0;
-
-            CreatePieceNum(out one, out two, out three, out four);
+            CreatePieceNum(out byte one, out byte two, out byte three, out byte four);
 
             return (module.oneQ == one && module.twoQ == two && module.threeQ == three && module.fourQ == four);
         }
@@ -482,12 +477,7 @@ namespace IxlaTia
             // clicks.
             ShowChessPiece();
 
-            byte one = 0;
-            byte two = 0;
-            byte three = 0;
-            byte four = 0;
-
-            CreatePieceNum(out one, out two, out three, out four);
+            CreatePieceNum(out byte one, out byte two, out byte three, out byte four);
 
             Tex_OneA.text = one.ToString();
             Tex_TwoA.text = two.ToString();
@@ -567,8 +557,7 @@ namespace IxlaTia
 
         public void SaveRankNum()
         {
-            List<uint> rankData = new List<uint>();
-            rankData = LoadRankNum();
+            List<uint> rankData = LoadRankNum();
             string str = string.Empty;
 
             GameModule module = (GameModule)_module;
@@ -833,9 +822,8 @@ namespace IxlaTia
             RankingModule rm = new RankingModule("");
             rm.RankList = new List<LogicModuleBase>();
 
-            List<uint> rankData = new List<uint>();
             // Rows are ranked from 1 in the order loaded, which is highest score first.
-            rankData = LoadRankNum();
+            List<uint> rankData = LoadRankNum();
             if (rankData != null)
             {
                 for (int i = 0; i < rankData.Count; i++)

@@ -43,7 +43,6 @@ namespace IxlaTia
         [UIFunction("关闭窗口")]
         public void RankingCloseWindows()
         {
-            RankingModule rm = (RankingModule)_module;
             // The list is closed, disposed of and set to null, so the next SetModule builds a new
             // one.
             if (rankCtr != null)
